@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class Game_Manager : MonoBehaviour
 {
-    public static bool testMode = true;
+    public static bool testMode = false;
     public static Game_Manager Instance;
 
     public int level_num;
@@ -337,10 +337,10 @@ public class Game_Manager : MonoBehaviour
                         GameObject t = Instantiate(gridTriggerBase, area_container.position, area_container.rotation) as GameObject;
                         t.transform.parent = area_container.transform;
                         t.transform.localPosition = new Vector3(origin_x + (set_space_x * ri), origin_y + (set_space_y * i), 0);
-                        // Triggers on 16-tile boards never have x_Loc or y_Loc set, so on those
-                        // boards every trigger keeps its default location when Check_Solvable
-                        // reads the grid.
-                        grid_Triggers.Add(t.GetComponent<GridTrigger>());
+                        GridTrigger trigger = t.GetComponent<GridTrigger>();
+                        trigger.x_Loc = ri;
+                        trigger.y_Loc = i;
+                        grid_Triggers.Add(trigger);
                     }
                 }
                 else
@@ -356,7 +356,10 @@ public class Game_Manager : MonoBehaviour
                         GameObject t = Instantiate(gridTriggerBase, area_container.position, area_container.rotation) as GameObject;
                         t.transform.parent = area_container.transform;
                         t.transform.localPosition = new Vector3(origin_x + (set_space_x * ri), origin_y + (set_space_y * i), 0);
-                        grid_Triggers.Add(t.GetComponent<GridTrigger>());
+                        GridTrigger trigger = t.GetComponent<GridTrigger>();
+                        trigger.x_Loc = ri;
+                        trigger.y_Loc = i;
+                        grid_Triggers.Add(trigger);
                     }
                 }
             }

@@ -80,7 +80,7 @@ public class Levels_manager : MonoBehaviour {
         //2x2
         if (packTiles == 4)
         {
-            for (int i = 0; i < levels10.Length; i++)
+            for (int i = 0; i < levels20.Length; i++)
             {
                 levels20[i].change_level_typ(1);
                 catSize.text = "2x2";

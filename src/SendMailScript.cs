@@ -36,6 +36,12 @@ public class SendMailScript : MonoBehaviour
         return WWW.EscapeURL(url).Replace("+", "%20");
     }
 
+    public void send()
+    {
+        loading_send.SetActive(true);
+        StartCoroutine(send_routine());
+    }
+
     IEnumerator send_routine()
     {
         send_status.color = Color.white;

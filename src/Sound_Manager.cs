@@ -40,6 +40,9 @@ public class Sound_Manager : MonoBehaviour
 
     public void start_music()
     {
+        Music_source.clip = background_music;
+        Music_source.loop = true;
+        Music_source.Play();
     }
 
     /// <summary>

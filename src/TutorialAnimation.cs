@@ -16,6 +16,12 @@ public class TutorialAnimation : MonoBehaviour
     public float lerpSpeed=1f;
 
 
+    public void close_tutorial()
+    {
+        gameObject.SetActive(false);
+        GUI_manager.Instance.overlay_Active = false;
+    }
+
     private void Update()
     {
         if(imageTiles!= null)

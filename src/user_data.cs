@@ -195,7 +195,7 @@ public class user_data : MonoBehaviour
 
     public int GetScore()
     {
-        return Words_data_base.gameLevelContainer.GetEXP(catReached, lvlReached-1);
+        return Words_data_base.gameLevelContainer.GetEXP(catReached, Mathf.Max(lvlReached - 1, 0));
     }
     public int GetPrevScore()
     {
@@ -206,7 +206,7 @@ public class user_data : MonoBehaviour
     {
         if (!scoreUpped)
         {
-            return Words_data_base.gameLevelContainer.GetEXP(catReached, lvlReached - 1);
+            return Words_data_base.gameLevelContainer.GetEXP(catReached, Mathf.Max(lvlReached - 1, 0));
         }
         else
         {
