@@ -13,15 +13,22 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string prefs = Path.Combine(Path.GetTempPath(), "wordgrid-" + Guid.NewGuid() + ".json");
 
+    // Errors the game logs (the stand-in writes them to standard error); a test fails on any.
+    readonly StringWriter errors = new StringWriter();
+    readonly TextWriter stderr = Console.Error;
+
     protected GameTest()
     {
         Debug.quiet = true;
+        Console.SetError(errors);
         PluginInterface.BillingInstance.ClearOwned();
     }
 
     public void Dispose()
     {
+        Console.SetError(stderr);
         File.Delete(prefs);
+        Assert.Equal(string.Empty, errors.ToString());
     }
 
     protected void Start()
@@ -97,16 +104,16 @@ public abstract class GameTest : IDisposable
         }).ToArray();
     }
 
-    /// <summary>Drags the word along a path that leaves the other words findable; false when the
-    /// board holds no such path.</summary>
-    protected static bool Swipe(string word, List<string> rest)
+    /// <summary>Drags the word along a path that leaves the other words findable (or, with solvable
+    /// false, one that does not); false when the board holds no such path.</summary>
+    protected static bool Swipe(string word, List<string> rest, bool solvable = true)
     {
         char[][] grid = Grid();
         var solver = new SolveLevel();
         foreach (List<(int x, int y)> path in Paths(grid, word, new List<(int x, int y)>()))
         {
             solver.Solve(Fallen(grid, path), rest);
-            if (!solver.IsCompletable()) continue;
+            if (solver.IsCompletable() != solvable) continue;
             Assert.Null(Player.Drag(path.Select(c => (c.x, grid.Length - 1 - c.y)).ToArray()));
             Host.Run(1.1f);
             return true;
