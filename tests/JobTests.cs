@@ -26,6 +26,7 @@ public class JobTests : GameTest
         Assert.Equal("Version: " + Application.version, TextOf("version"));
         Assert.Equal("0/100", Game.rankScripts[0].scorebreakdown.text);
         Assert.True(Game.tutorialObject.activeSelf && Gui.overlay_Active);
+        Assert.True(Sound_Manager.Instance.Music_source.isPlaying);
 
         User.lvlReached = 1;
         User.save_game();
