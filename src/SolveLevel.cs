@@ -47,10 +47,6 @@ public class SolveLevel : MonoBehaviour
         }
         for (int w = 0; w < words.Count; w++)
         {
-            if (words.IndexOf(words[w]) < w)
-            {
-                continue;
-            }
             List<string> rest = new List<string>(words);
             rest.RemoveAt(w);
             foreach (char[] next in BoardsAfter(cells, words[w]))

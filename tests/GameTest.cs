@@ -49,13 +49,17 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    /// <summary>A new player past the first tutorial, with categories up to catReached open.</summary>
+    /// <summary>A player whose saved progress is catReached and lvlReached, past the first
+    /// tutorial that a new player sees.</summary>
     protected void StartPlaying(int catReached = 0, int lvlReached = 0)
     {
+        PlayerPrefs.path = prefs;
+        PlayerPrefs.SetInt("FirstLoad", 1);
+        PlayerPrefs.SetInt("hints", 5);
+        PlayerPrefs.SetInt("catReached", catReached);
+        PlayerPrefs.SetInt("lvlReached", lvlReached);
         Start();
-        Tap("close_tutorial");
-        User.catReached = catReached;
-        User.lvlReached = lvlReached;
+        if (catReached == 0 && lvlReached == 0) Tap("close_tutorial");
     }
 
     protected static void OpenLevel(int category, int level)

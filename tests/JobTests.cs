@@ -235,6 +235,7 @@ public class JobTests : GameTest
         StartPlaying();
         Tap("rate");
         Assert.Equal("market://details?id=example.wordgrid", Application.openedURLs.Single());
+        Assert.Equal(1, User.rated);
         Assert.False(Player.Tap("rate"));
         Start();
         Assert.False(Player.Tap("rate"));

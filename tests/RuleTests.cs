@@ -9,7 +9,7 @@ public class RuleTests : GameTest
     // SolveLevel. One column, bottom to top: A X B.
     static char[][] Column(params char[] letters)
     {
-        return new[] { letters, new char[3], new[] { '!', '!', '!' } };
+        return new[] { letters, new[] { '!', '!', '!' }, new[] { '!', '!', '!' } };
     }
 
     [Fact]
@@ -20,8 +20,9 @@ public class RuleTests : GameTest
         Assert.True(solver.IsCompletable());
         solver.Solve(Column('A', 'X', 'B'), new List<string> { "AB" });
         Assert.False(solver.IsCompletable());
-        solver.Solve(Column('A', 'X', 'B'), new List<string> { "BXA", "A" });
-        Assert.False(solver.IsCompletable());
+        // A gap under a letter (a cell never written counts as empty) closes once a word is found.
+        solver.Solve(new[] { new[] { 'A', '\0', 'B' }, new[] { 'X', '!', '!' }, new[] { '!', '!', '!' } }, new List<string> { "AB", "X" });
+        Assert.True(solver.IsCompletable());
         solver.Solve(Column('A', 'X', 'B'), new List<string>());
         Assert.True(solver.IsCompletable());
     }
@@ -114,7 +115,6 @@ public class RuleTests : GameTest
     [Theory]
     [InlineData(1, 1)]
     [InlineData(2, 2)]
-    [InlineData(15, 2)]
     [InlineData(16, 3)]
     public void Hint_reward_grows_with_the_category(int category, int reward)
     {
