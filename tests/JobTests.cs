@@ -255,7 +255,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Logger_sends_each_log_message_as_a_get_through_the_proxy_setting()
+    public async Task Logger_sends_each_log_message_as_a_get_through_the_proxy_setting()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -269,8 +269,8 @@ public class JobTests : GameTest
                 return reader.ReadLine();
             });
             Start();
-            Assert.True(request.Wait(10000));
-            Assert.Matches("^GET http://www.remotelogcat.com/log.php\\?apikey=YOUR_API_KEY&channel=RALVEVIA_(Log|Error)&log=.+ HTTP/1.1$", request.Result);
+            Assert.Same(request, await Task.WhenAny(request, Task.Delay(10000)));
+            Assert.Matches("^GET http://www.remotelogcat.com/log.php\\?apikey=YOUR_API_KEY&channel=RALVEVIA_(Log|Error)&log=.+ HTTP/1.1$", await request);
         }
         finally
         {
