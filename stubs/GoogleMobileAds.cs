@@ -7,7 +7,7 @@ using UnityEngine;
 namespace GoogleMobileAds.Api
 {
     public class AdRequest { }
-    public class AdFailedToLoadEventArgs : EventArgs { public string Message; }
+    public class AdFailedToLoadEventArgs : EventArgs { }
     public class CustomNativeEventArgs : EventArgs { }
     public class Reward : EventArgs { }
 

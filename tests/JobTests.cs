@@ -151,6 +151,16 @@ public class JobTests : GameTest
         Tap("free_hint");
         Assert.Equal("B___", Player.Hints());
         Assert.Equal(5, User.hints);
+        User.hints = 0;
+        Tap("hint", "shop");
+        Host.Run(5);
+        Tap("free_hint_store");
+        Assert.True(Game.noAdPop.activeSelf && Game.noAdPopStore.activeSelf);
+        Tap("close_no_ad");
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.GiveFill();
+        Host.Run(5);
+        Tap("free_hint_store");
+        Assert.Equal(1, User.hints);
     }
 
     [Fact]

@@ -21,7 +21,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape, Menu }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
     public struct Touch { public TouchPhase phase; }
 
     /// <summary>Set by the start program; the button-up and key-down flags last one frame.</summary>
@@ -78,7 +78,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Host.LoadScene(name); }
     }
 
-    public enum SleepTimeout { NeverSleep = -1, SystemSetting = -2 }
+    public enum SleepTimeout { NeverSleep = -1 }
     public static class Screen
     {
         public static SleepTimeout sleepTimeout { get; set; }
@@ -212,18 +212,16 @@ namespace UnityEngine
         public bool loop;
         public AudioClip clip;
         public bool isPlaying { get; private set; }
-        public readonly List<AudioClip> played = new List<AudioClip>();
         public void Play() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip c) { played.Add(c); }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public class ParticleSystem : Component
     {
         public float emissionRate;
-        public bool isPlaying { get; private set; }
         public EmissionModule emission { get { return new EmissionModule(this); } }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
 
         public struct EmissionModule
         {
