@@ -41,7 +41,6 @@ public class Sound_Manager : MonoBehaviour
     public void start_music()
     {
         Music_source.clip = background_music;
-        Music_source.loop = true;
         Music_source.Play();
     }
 

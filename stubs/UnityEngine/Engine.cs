@@ -209,7 +209,6 @@ namespace UnityEngine
     {
         public float volume = 1;
         public bool mute;
-        public bool loop;
         public AudioClip clip;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
