@@ -134,6 +134,7 @@ namespace UnityEngine
                 foreach (BoxCollider2D s in now.Where(s => before.Contains(s))) Host.SendToObject(trigger.gameObject, "OnTriggerStay2D", s);
                 contacts[trigger] = now;
             }
+            foreach (BoxCollider2D gone in contacts.Keys.Where(t => t.destroyed).ToList()) contacts.Remove(gone);
         }
     }
 }
