@@ -157,7 +157,22 @@ public class RuleTests : GameTest
         Assert.True(Game.SB.CanHint());
     }
 
-    // Game_Manager.check_results and Check_Solvable
+    // Game_Manager: the board, check_results and Check_Solvable
+    [Fact]
+    public void A_level_without_a_design_gets_its_board_from_GridGen()
+    {
+        StartPlaying(catReached: 5);
+        Tap("play", "cat6", "level1", "back");
+        Words_data_base.gameLevelContainer.AddLevel(5, "Fruits", "KIWI|MANGO", 9, "", 10);
+        User.current_level = 10;
+        Gui.show_screen("gameplay");
+        Game.start_match(10);
+        Host.Run(1);
+        Assert.Equal("AGIIKMNOW", string.Concat(Player.Board().Where(char.IsLetter).OrderBy(c => c)));
+        Assert.Equal("____ _____", Player.Hints());
+    }
+
+
     [Fact]
     public void A_wrong_word_costs_a_star_but_never_below_zero()
     {
