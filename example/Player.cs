@@ -99,7 +99,8 @@ public static class Player
 
     public static letter_script TileAt(int col, int row)
     {
-        GridTrigger cell = Game_Manager.Instance.grid_Triggers.FirstOrDefault(t => t.x_Loc == col && t.y_Loc == BoardSize() - 1 - row);
+        int y = BoardSize() - 1 - row;
+        GridTrigger cell = Game_Manager.Instance.grid_Triggers.FirstOrDefault(t => t.x_Loc == col && t.y_Loc == y);
         return cell == null ? null : cell.letterTarget;
     }
 

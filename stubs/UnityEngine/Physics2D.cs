@@ -123,10 +123,11 @@ namespace UnityEngine
                 body.transform.position = body.transform.position + new Vector3(v.x * dt, dy, 0);
             }
 
+            var placed = solids.Select(s => (box: s, bounds: s.Bounds())).ToList();
             foreach (BoxCollider2D trigger in Host.FindAll<BoxCollider2D>().Where(b => b.enabled && b.isTrigger).ToList())
             {
                 Rect2 r = trigger.Bounds();
-                var now = new HashSet<BoxCollider2D>(solids.Where(s => s.Bounds().Overlaps(r)));
+                var now = new HashSet<BoxCollider2D>(placed.Where(s => s.bounds.Overlaps(r)).Select(s => s.box));
                 contacts.TryGetValue(trigger, out HashSet<BoxCollider2D> before);
                 before ??= new HashSet<BoxCollider2D>();
                 foreach (BoxCollider2D s in before.Where(s => !now.Contains(s)).ToList()) Host.SendToObject(trigger.gameObject, "OnTriggerExit2D", s);
