@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +18,7 @@ public abstract class GameTest : IDisposable
     // Errors the game logs (the stand-in writes them to standard error); a test fails on any.
     readonly StringWriter errors = new StringWriter();
     readonly TextWriter stderr = Console.Error;
+    TcpListener listener;
 
     protected GameTest()
     {
@@ -28,12 +31,26 @@ public abstract class GameTest : IDisposable
     {
         Console.SetError(stderr);
         File.Delete(prefs);
+        if (listener != null)
+        {
+            Environment.SetEnvironmentVariable(WWW.ProxySetting, null);
+            listener.Stop();
+        }
         Assert.Equal(string.Empty, errors.ToString());
     }
 
     protected void Start()
     {
         Scenes.Start(prefs);
+    }
+
+    /// <summary>A loopback listener that the WWW_PROXY setting points the game's requests at.</summary>
+    protected TcpListener Listen()
+    {
+        listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Environment.SetEnvironmentVariable(WWW.ProxySetting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        return listener;
     }
 
     protected static Game_Manager Game { get { return Game_Manager.Instance; } }

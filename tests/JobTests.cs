@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
@@ -267,26 +266,16 @@ public class JobTests : GameTest
     [Fact]
     public async Task Logger_sends_each_log_message_as_a_get_through_the_proxy_setting()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        Environment.SetEnvironmentVariable(WWW.ProxySetting, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-        try
+        TcpListener listener = Listen();
+        Task<string> request = Task.Run(() =>
         {
-            Task<string> request = Task.Run(() =>
-            {
-                using TcpClient client = listener.AcceptTcpClient();
-                using var reader = new StreamReader(client.GetStream());
-                return reader.ReadLine();
-            });
-            Start();
-            Assert.Same(request, await Task.WhenAny(request, Task.Delay(10000)));
-            Assert.Matches("^GET http://www.remotelogcat.com/log.php\\?apikey=YOUR_API_KEY&channel=RALVEVIA_(Log|Error)&log=.+ HTTP/1.1$", await request);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable(WWW.ProxySetting, null);
-            listener.Stop();
-        }
+            using TcpClient client = listener.AcceptTcpClient();
+            using var reader = new StreamReader(client.GetStream());
+            return reader.ReadLine();
+        });
+        Start();
+        Assert.Same(request, await Task.WhenAny(request, Task.Delay(10000)));
+        Assert.Matches("^GET http://www.remotelogcat.com/log.php\\?apikey=YOUR_API_KEY&channel=RALVEVIA_(Log|Error)&log=.+ HTTP/1.1$", await request);
     }
 
     [Fact]

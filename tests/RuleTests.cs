@@ -1,5 +1,10 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -228,11 +233,26 @@ public class RuleTests : GameTest
     [Fact]
     public void An_eu_player_is_asked_for_consent_after_a_level()
     {
-        StartPlaying();
-        user_data.currEUState = user_data.euState.EU;
+        TcpListener listener = Listen();
+        Task.Run(() =>
+        {
+            while (true)
+            {
+                using TcpClient client = listener.AcceptTcpClient();
+                var reader = new StreamReader(client.GetStream());
+                string request = reader.ReadLine();
+                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                string body = request.StartsWith("GET http://adservice.google.com/getconfig/pubvendors ") ? "{\"is_request_in_eea_or_unknown\": true}" : "";
+                client.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nConnection: close\r\nContent-Length: " + body.Length + "\r\n\r\n" + body));
+            }
+        });
         try
         {
+            StartPlaying();
             OpenLevel(1, 1);
+            SolveBoard();
+            Assert.True(SpinWait.SpinUntil(() => { Host.Frame(); return user_data.currEUState == user_data.euState.EU; }, 10000));
+            Tap("continue");
             SolveBoard();
             Assert.True(Game.gdprPoppup.activeSelf);
             Tap("agree");

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): time, input, logging, the application, saved prefs,
 // resources, JSON, web requests, sound, particles and the other plain engine types the scripts use.
+// WWW sends every request through the WWW_PROXY setting (loopback unless set); an https address goes
+// to it as a plain http request for the same host, path and query, so a local listener can answer it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -149,7 +151,7 @@ namespace UnityEngine
     }
 
     /// <summary>A real GET, always through the proxy named by the WWW_PROXY setting (a loopback
-    /// address unless set), so no request leaves this machine.</summary>
+    /// address unless set), so no request leaves this machine; https goes as plain http.</summary>
     public class WWW
     {
         public const string ProxySetting = "WWW_PROXY";
@@ -161,7 +163,7 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            task = Fetch(Client(), url);
+            task = Fetch(Client(), url.StartsWith("https://") ? "http://" + url.Substring(8) : url);
         }
 
         static HttpClient Client()
