@@ -98,7 +98,7 @@ public class HintDisplay : MonoBehaviour
 			{
 				tempCount = i;
 			}
-			if (i >= lettersToLine)
+			if (i >= lettersToLine && tempCount > 0)
 			{
 				string newVal = string.Empty;
 				for (int x = 0; x < tempCount; x++)
@@ -114,6 +114,7 @@ public class HintDisplay : MonoBehaviour
 				finalWords.Add(newVal);
 				letterCount.RemoveRange(0, tempCount);
 				i = 0;
+				tempCount = 0;
 			}
 		}
 

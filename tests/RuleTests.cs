@@ -160,6 +160,9 @@ public class RuleTests : GameTest
         Game.SB.ShowWord("HORSE");
         Assert.Equal("CA_ HORSE O_", Player.Hints());
         Assert.True(Game.SB.CanHint());
+        // A first word longer than a line (12) still breaks at the next space.
+        Game.SB.GenerateHints(new[] { "HIPPOPOTAMUSES", "OX" });
+        Assert.Equal("______________ __", Player.Hints());
     }
 
     // Game_Manager: the board, check_results and Check_Solvable
