@@ -46,6 +46,7 @@ public class Stars_Animation : MonoBehaviour {
 			t += Time.deltaTime / scaleDuration;
 
 		}
+		transform.localScale = actualScale;
 
 		start_aniamtion ();
 

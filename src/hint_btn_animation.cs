@@ -23,7 +23,7 @@ public class Hint_btn_animation : MonoBehaviour
 		var targetScale = scale_to;
 	
 		// Each leg takes 0.5s. Within a leg, t stops just below 1, so the final frame is slightly
-		// short of the exact target.
+		// short of the exact target; the pulse ends by setting the starting scale back.
 		for (float t = 0; t < 1; t += Time.deltaTime / scaleDuration) {
 			transform.localScale = Vector3.Lerp (actualScale, targetScale, t);
 			yield return null;
@@ -50,6 +50,7 @@ public class Hint_btn_animation : MonoBehaviour
 			transform.localScale = Vector3.Lerp (targetScale, actualScale, t);
 			yield return null;
 		}
+		transform.localScale = actualScale;
 	}
 	// Update is called once per frame
 	void Update ()

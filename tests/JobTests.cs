@@ -15,6 +15,20 @@ public class JobTests : GameTest
     static T Find<T>(string name) where T : Component { return Host.FindAll<T>().First(c => c.name == name); }
     static string TextOf(string name) { return Find<Text>(name).text; }
 
+    /// <summary>The smallest scale that the button's pulse reaches in the 5 s after the given seconds.</summary>
+    static float LeastScale(string button, float seconds)
+    {
+        Transform pulsing = Find<Button>(button).transform;
+        Host.Run(seconds);
+        float least = float.MaxValue;
+        for (int frame = 0; frame < 300; frame++)
+        {
+            Host.Frame();
+            least = Math.Min(least, pulsing.localScale.x);
+        }
+        return least;
+    }
+
     [Fact]
     public void Start_loads_the_game_and_shows_a_new_player_the_tutorial()
     {
@@ -99,6 +113,7 @@ public class JobTests : GameTest
         Assert.Contains(TextOf("finish_title"), Find<randomTitle>("randomTitle").words);
         Assert.Equal(1, PlayerPrefs.GetInt("lvlReached"));
         Assert.Equal("10/100", TextOf("rank_score"));
+        Assert.Equal(1f, LeastScale("continue", 20), 3);
         Tap("continue");
         Assert.Equal("gameplay", Gui.cur_scene);
         Assert.Equal("LEVEL: 2", TextOf("level"));
@@ -128,6 +143,7 @@ public class JobTests : GameTest
         Assert.Equal(4, User.hints);
         Assert.Equal(2, User.current_stars);
         Assert.Equal("4", Gui.hints_amount.text);
+        Assert.Equal(1f, LeastScale("hint", 50), 3);
         User.hints = 0;
         Tap("hint", "shop");
         Assert.Equal("shop", Gui.cur_scene);
