@@ -841,23 +841,23 @@ public class Game_Manager : MonoBehaviour
                 check_movement();
             }
         }
-        // In category 2, level 0 "CARE" and level 6 "CLAM" are accepted even when they are not in
-        // words_to_find, and the first remaining word is removed in their place.
-        if (user_data.Instance.current_category == 2 && user_data.Instance.current_level == 0 && proposed_word == "CARE")
+        // In category 2, level 0 "CARE" and level 6 "CLAM" are accepted in place of "RACE" and
+        // "CALM" while those are still to be found, and those are removed in their place.
+        if (!c && user_data.Instance.current_category == 2 && user_data.Instance.current_level == 0 && proposed_word == "CARE" && words_to_find.Contains("RACE"))
         {
             word_count--;
             c = true;
             Sound_Manager.Instance.play_sfx("found");
-            words_to_find.RemoveAt(0);
+            words_to_find.Remove("RACE");
             SB.ShowWord(proposed_word);
             check_movement();
         }
-        if (user_data.Instance.current_category == 2 && user_data.Instance.current_level == 6 && proposed_word == "CLAM")
+        if (!c && user_data.Instance.current_category == 2 && user_data.Instance.current_level == 6 && proposed_word == "CLAM" && words_to_find.Contains("CALM"))
         {
             word_count--;
             c = true;
             Sound_Manager.Instance.play_sfx("found");
-            words_to_find.RemoveAt(0);
+            words_to_find.Remove("CALM");
             SB.ShowWord(proposed_word);
             check_movement();
         }

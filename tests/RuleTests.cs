@@ -204,6 +204,10 @@ public class RuleTests : GameTest
         OpenLevel(2, 1);
         Assert.Equal("C A\nR E", Player.Board());
         Player.Drag((0, 0), (1, 0), (0, 1), (1, 1));
+        Host.Run(2 * Host.FrameTime);
+        // A second tap before the finish screen releases CARE again.
+        Input.mouseHeld = true;
+        Input.Release();
         Host.Run(1);
         Assert.Equal("finish_scene", Gui.cur_scene);
     }
