@@ -188,6 +188,6 @@ public class RankScript : MonoBehaviour {
         float xStart = progressBar.rectTransform.offsetMin.x;
         float xEnd = progressBar.rectTransform.offsetMax.x;
         float newPosX = Mathf.Lerp(xStart, xEnd, lerpVal);
-        progressSparkle.rectTransform.localPosition = new Vector3(newPosX, progressSparkle.rectTransform.position.y);
+        progressSparkle.rectTransform.localPosition = new Vector3(newPosX, progressSparkle.rectTransform.localPosition.y);
     }
 }
