@@ -161,6 +161,7 @@ public class Levels_manager : MonoBehaviour {
             string[] _levels_words = Words_data_base.gameLevelContainer.GetLevelData(l , i);
             if(_levels_words == null){
                 Debug.LogError("NULL LVL@"+ l + "-" + i);
+                continue;
             }
             string str = string.Empty;
             for (int j = 0; j < _levels_words.Length; j++)

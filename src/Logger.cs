@@ -13,9 +13,12 @@ public class Logger : MonoBehaviour
 	void OnEnable()
 	{
 		DontDestroyOnLoad(gameObject); ////Essential, if not used you will find your logs incompleted.
-		// Subscribed on every enable and never removed, so enabling it twice sends each message
-		// twice.
 		Application.logMessageReceived += HandleLog; ///Handing log to a fuction.
+	}
+
+	void OnDisable()
+	{
+		Application.logMessageReceived -= HandleLog;
 	}
 
 	void HandleLog(string logString, string stackTrace, LogType type)

@@ -346,7 +346,7 @@ public class letter_script : MonoBehaviour
         _tileImage.color = targetColor;
     	else
         {
-            _tileImage.color = new Color(1,1,1, _tileImage.color.a - Time.deltaTime * endSpeed);
+            _tileImage.color = new Color(targetColor.r, targetColor.g, targetColor.b, _tileImage.color.a - Time.deltaTime * endSpeed);
         }
     }
     

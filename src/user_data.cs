@@ -288,6 +288,7 @@ public class user_data : MonoBehaviour
             else
             {
                 Debug.Log("Not EU");
+                currEUState = euState.NotEU;
                 euStatusSet = true;
                 euAllowedAds = true;
                 notInEU = true;
