@@ -212,7 +212,7 @@ public class Game_Manager : MonoBehaviour
         float set_space_x = 250;
         float set_space_y = 210;
         bool rev = false;
-        ((Graphic)restartBtn).color = Color.white;
+        restartBtn.color = Color.white;
 
         // Each board size has its own origin, spacing and tile scale. Any tile count other than 4,
         // 9, 16, 25, 36 or 49 creates no tiles at all, and generate_puzzle would then index an
@@ -573,7 +573,7 @@ public class Game_Manager : MonoBehaviour
         // restarting must be set before reset_game and start_match, because both change what they
         // do on a restart; resolve_level_specs clears it again.
         restarting = true;
-        ((Graphic)restartBtn).color = Color.white;
+        restartBtn.color = Color.white;
         IS.unregister_letters();
         reset_game();
         start_match(user_data.Instance.current_level);
@@ -1112,7 +1112,7 @@ public class Game_Manager : MonoBehaviour
         // only once.
         if (!solveLevel.IsCompletable())
         {
-            ((Graphic)restartBtn).color = Color.red;
+            restartBtn.color = Color.red;
             if (user_data.Instance.tutorialComplete == 0)
             {
                 user_data.Instance.Complete_Tutorial();

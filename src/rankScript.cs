@@ -86,7 +86,7 @@ public class RankScript : MonoBehaviour {
         expectedLevel = user_data.Instance.lvlReached;
 
         if (progressBar != null)
-            progressBar.fillAmount = (float)user_data.Instance.lvlReached / 10f;
+            progressBar.fillAmount = user_data.Instance.lvlReached / 10f;
         rank_txt.text = string.Empty + (user_data.Instance.catReached + 1).ToString();
         rank_stxt.text = string.Empty + (user_data.Instance.catReached + 1).ToString();
         scorebreakdown.text = string.Empty + ((float)user_data.Instance.lvlReached * (float)user_data.Instance.GetScore()).ToString("N0") + "/" + (10 * user_data.Instance.GetScore());
@@ -115,7 +115,7 @@ public class RankScript : MonoBehaviour {
 
     public void NewLevelComplete()
     {
-        SetProgress((float)expectedLevel, (float)user_data.Instance.lvlReached, 10f);
+        SetProgress(expectedLevel, user_data.Instance.lvlReached, 10f);
         expectedLevel = user_data.Instance.lvlReached;
     }
 
