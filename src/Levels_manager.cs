@@ -184,8 +184,7 @@ public class Levels_manager : MonoBehaviour {
 
         c_de = click_delay;
 
-        int temp_vals = 10;
-        for (int i = 0; i < temp_vals; i++)
+        for (int i = 0; i < 10; i++)
         {
             if (category - 1 < user_data.Instance.catReached)
             {

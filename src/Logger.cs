@@ -31,7 +31,7 @@ public class Logger : MonoBehaviour
 		////Yes, that's it, just push the log to the given url!
 		string url = "http://www.remotelogcat.com/log.php?apikey=" + key + "&channel=" + appRefference + "_" + type + "&log=" + WWW.EscapeURL(log_message ?? string.Empty);
 		// The request is started and its result is never read.
-		WWW _w = new WWW(url);
+		new WWW(url);
 
 	}
 
