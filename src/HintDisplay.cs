@@ -254,20 +254,20 @@ public class HintDisplay : MonoBehaviour
 				tileByWord[tile.wordID] += "Y";
 			}
 		}
-		for (int i2 = 0; i2 < 30; i2++)
+		for (int position = 0; position < 30; position++)
 		{
-			int I = 0;
+			int wordStart = 0;
 			for (int i = 0; i < tileByWord.Count; i++)
 			{
-				if (i2 < tileByWord[i].Length)
+				if (position < tileByWord[i].Length)
 				{
-					if (tileByWord[i][i2] == 'N')
+					if (tileByWord[i][position] == 'N')
 					{
-						tilesPool[I + i2].SetTileActive();
+						tilesPool[wordStart + position].SetTileActive();
 						return;
 					}
 				}
-				I += tileByWord[i].Length;
+				wordStart += tileByWord[i].Length;
 			}
 		}
 	}
@@ -302,7 +302,7 @@ public class HintTileObject
 		tileObject = baseTile;
 		tileObject.SetActive(true);
 		tileObject.transform.parent = parentObj.transform;
-		rectTransform = tileObject.GetComponent(typeof(RectTransform)) as RectTransform;
+		rectTransform = tileObject.GetComponent<RectTransform>();
 
 		tileObject.transform.localScale = spawnScale;
 		character = letterID;
