@@ -223,8 +223,8 @@ public class GUI_manager : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Sets the back button icon and stores the mode in T, which back_btn reads. Any other string
-	/// still overwrites T, after which back_btn ignores presses.
+	/// Sets the back button icon and stores the mode in back_mode, which back_btn reads. Any other
+	/// string still overwrites back_mode, after which back_btn ignores presses.
 	/// </summary>
 	public void change_back_btn(string t){
 		if (t == "back") {
@@ -234,7 +234,7 @@ public class GUI_manager : MonoBehaviour
 		} else if (t == "gameplay"){
 			Back_btn.sprite = home_Sprite;
 		}
-		T = t;
+		back_mode = t;
 	}
 	/// <summary>
 	/// Ignored while an overlay such as the house ad is up. "back" and "gameplay" step back with a
@@ -244,7 +244,7 @@ public class GUI_manager : MonoBehaviour
 		if (overlay_Active) {
 			return;
 		}
-		if (T == "back" || T == "gameplay") {
+		if (back_mode == "back" || back_mode == "gameplay") {
 			if (back_btn_active) {
 				return;
 			}
@@ -303,7 +303,7 @@ public class GUI_manager : MonoBehaviour
 			default:
 				break;
 			}
-		} else if (T == "settings") {
+		} else if (back_mode == "settings") {
 			Sound_Manager.Instance.play_sfx ("menu");
 			show_screen ("setting_scene");
 		}
@@ -370,7 +370,7 @@ public class GUI_manager : MonoBehaviour
 	public void quit_game (){
 		Application.Quit ();
 	}
-	private string T;
+	private string back_mode;
 	// Update is called once per frame
 	void Update ()
 	{

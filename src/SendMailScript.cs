@@ -12,8 +12,8 @@ public class SendMailScript : MonoBehaviour
     public Text send_status;
     public Text send_output;
 
-    float t1 = 0.5f;
-    float t2 = 3f;
+    float step_delay = 0.5f;
+    float thanks_delay = 3f;
 
     void Start()
     {
@@ -46,28 +46,28 @@ public class SendMailScript : MonoBehaviour
     {
         send_status.color = Color.white;
         send_output.color = Color.white;
-        for (float i = 0f; i < t1; i += Time.deltaTime)
+        for (float i = 0f; i < step_delay; i += Time.deltaTime)
         {
             yield return null;
         }
 
         send_status.text = "Connecting.";
 
-        for (float i = 0f; i < t1; i += Time.deltaTime)
+        for (float i = 0f; i < step_delay; i += Time.deltaTime)
         {
             yield return null;
         }
 
         send_status.text = "Connecting..";
 
-        for (float i = 0f; i < t1; i += Time.deltaTime)
+        for (float i = 0f; i < step_delay; i += Time.deltaTime)
         {
             yield return null;
         }
 
         send_status.text = "Connecting...";
 
-        for (float i = 0f; i < t1; i += Time.deltaTime)
+        for (float i = 0f; i < step_delay; i += Time.deltaTime)
         {
             yield return null;
         }
@@ -80,7 +80,7 @@ public class SendMailScript : MonoBehaviour
         send_status.text = "Thank you!";
         send_output.text = "Thank you for your mail!";
 
-        for (float i = 0f; i < t2; i += Time.deltaTime)
+        for (float i = 0f; i < thanks_delay; i += Time.deltaTime)
         {
             yield return null;
         }
