@@ -662,7 +662,7 @@ public class Game_Manager : MonoBehaviour
         {
             if (All_letters[i] != null)
             {
-                All_letters[i].GetComponent<letter_script>().delete_letters();
+                All_letters[i].delete_letters();
             }
         }
 
